@@ -66,7 +66,11 @@ public class RateUsController : MonoBehaviour
     private void OnClickedYes()
     {
 
+#if UNITY_IOS
+        Application.OpenURL(iOSURL);
+#else
         Application.OpenURL(ANDROIDURL);
+#endif
         // A negative count delays the next prompt: with the default threshold of 2, counting up
         // from -48 takes 51 more starts before the popup shows again.
         PlayerPrefs.SetInt("NumberOfLevelPlayedToShowRateUs", -48);
@@ -200,25 +204,27 @@ public class RateUsController : MonoBehaviour
 
 
     /// <summary>
-    /// Uses Android JNI, so it works only in an Android player; it returns true on the first
+    /// Asks Android through JNI, so off Android it returns false; it returns true on the first
     /// installed package whose name matches exactly.
     /// </summary>
     private bool checkPackageAppIsPresent(string package)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
-        AndroidJavaObject installed = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
+#if UNITY_ANDROID
+        using AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        using AndroidJavaObject installed = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
         int count = installed.Call<int>("size");
         for (int i = 0; i < count; i++)
         {
-            AndroidJavaObject obj = installed.Call<AndroidJavaObject>("get", i);
+            using AndroidJavaObject obj = installed.Call<AndroidJavaObject>("get", i);
             string packageName = obj.Get<string>("packageName");
             if (packageName.CompareTo(package) == 0)
             {
                 return true;
             }
         }
+#endif
 
         return false;
     }

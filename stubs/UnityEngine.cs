@@ -103,7 +103,7 @@ namespace UnityEngine
     // The pretend Android device: a Java object stands for a value of the device, and the calls
     // that look for an installed app answer from the setting ANDROID_PACKAGES (names separated
     // by commas; none when it is unset).
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         readonly object value;
 
@@ -122,6 +122,8 @@ namespace UnityEngine
             };
             return (T)result;
         }
+
+        public void Dispose() { }
 
         // The one field asked for, a package's packageName.
         public T Get<T>(string fieldName) => (T)value;
