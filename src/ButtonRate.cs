@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI; 
 
 /// <summary>
 /// Public parameterless methods, so each can be wired to a Button's OnClick in the Inspector.

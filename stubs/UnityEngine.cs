@@ -164,7 +164,3 @@ namespace UnityEngine.UI
         public UnityEvent onClick = new UnityEvent();
     }
 }
-
-namespace UnityEngine.Networking { }
-
-namespace UnityEngine.SceneManagement { }
