@@ -51,7 +51,7 @@ public class RateUsController : MonoBehaviour
         btnInstagram.onClick.AddListener(OnClickedInstagram);
     }
 
-    void RemoveButtonListener()
+    void RemoveButtonListeners()
     {
         btnYes.onClick.RemoveListener(OnClickedYes);
         btnLater.onClick.RemoveListener(OnClickedLater);
@@ -177,7 +177,7 @@ public class RateUsController : MonoBehaviour
         StartCoroutine(DoLerpAlpha(popupCanvasGroup, 1f, 0f, 1f, () =>
         {
             popupCanvasGroup.gameObject.SetActive(false);
-            RemoveButtonListener();
+            RemoveButtonListeners();
         }));
     }
 
@@ -208,15 +208,15 @@ public class RateUsController : MonoBehaviour
     private bool checkPackageAppIsPresent(string package)
     {
 #if UNITY_ANDROID
-        using AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        using AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        using AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+        using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         using AndroidJavaObject installed = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
         int count = installed.Call<int>("size");
         for (int i = 0; i < count; i++)
         {
-            using AndroidJavaObject obj = installed.Call<AndroidJavaObject>("get", i);
-            string packageName = obj.Get<string>("packageName");
+            using AndroidJavaObject packageInfo = installed.Call<AndroidJavaObject>("get", i);
+            string packageName = packageInfo.Get<string>("packageName");
             if (packageName.CompareTo(package) == 0)
             {
                 return true;
